@@ -1,0 +1,51 @@
+using System;
+using System.Xml.Linq;
+
+namespace telmeren.SensorMat.Hardware.Calibration
+{
+    public class Linear : Info
+    {
+        /// <summary>
+        /// Gain starts at 1.0 and Offset at 0, so an unadjusted calibration returns readings
+        /// unchanged.
+        /// </summary>
+        public double Gain { get; set; } = 1.0;
+        private Linear() { }
+        public Linear(string sensorID, string quantity) : base(sensorID, quantity) { }
+
+        public double Offset { get; set; }
+
+        /// <summary>
+        /// Example: with gain 2 and offset 0.5, a reading of 3 becomes 6.5.
+        /// </summary>
+        public override double ProcessValue(double value)
+        {
+            return value * this.Gain + this.Offset;
+        }
+
+        public override XElement SaveToxXml()
+        {
+            return new XElement("info",
+                new XAttribute("sensorID", this.SensorID),
+                new XAttribute("quantity", this.Quantity),
+                new XAttribute("gain", this.Gain.ToString()),
+                new XAttribute("offset", this.Offset.ToString())
+                );
+        }
+        /// <summary>
+        /// Numbers are parsed with the current culture, as SaveToxXml writes them. A missing
+        /// attribute throws.
+        /// </summary>
+        public static Linear LoadFromXml(XElement xml)
+        {
+            Linear linear = new Linear()
+            {
+                SensorID = xml.Attribute("sensorID").Value,
+                Quantity = xml.Attribute("quantity").Value,
+                Gain = double.Parse(xml.Attribute("gain").Value),
+                Offset = double.Parse(xml.Attribute("offset").Value)
+            };
+            return linear;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+internal interface IStatusReporter
+{
+    bool IsReady();
+    object GetState();
+    void Reset();
+}

@@ -1,0 +1,7 @@
+using telmeren.Drawing;
+
+internal interface IColorScaleProvider
+{
+    ColorScale ColorScale();
+    void ColorScale(ColorScale value);
+}
