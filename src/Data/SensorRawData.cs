@@ -44,3 +44,17 @@ namespace telmeren.SensorMat.Data
         }
     }
 }
+
+namespace telmeren.SensorMat.Data
+{
+    /// <summary>
+    /// One sensor's reading, value by name.
+    /// </summary>
+    public class SensorRawData : Dictionary<string, object>
+    {
+    }
+
+    public class CircularBuffer<T>
+    {
+    }
+}

@@ -1,7 +1,6 @@
 using telmeren.SensorMat.DataSources;
 using telmeren.SensorMat.Gui;
 using telmeren.SensorMat.Hardware;
-using telmeren.Tools;
 using System.Xml.Linq;
 
 namespace telmeren.SensorMat.DataSources

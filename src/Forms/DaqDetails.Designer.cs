@@ -1,4 +1,3 @@
-using telmeren.Winforms.Controls;
 using System.Windows.Forms;
 
 namespace telmeren.SensorMat.Forms

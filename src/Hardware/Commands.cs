@@ -1,4 +1,3 @@
-using telmeren.OpenGL;
 using telmeren.SensorMat.DataSources;
 using telmeren.SensorMat.Gui;
 using telmeren.SensorMat.Gui.DataViewers;

@@ -1,6 +1,5 @@
 using telmeren.SensorMat.Data;
 using telmeren.SensorMat.Hardware.Units;
-using SharpFFTW.ManagedWrapper;
 
 namespace telmeren.SensorMat.Hardware.Sensors
 {

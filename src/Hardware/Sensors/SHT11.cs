@@ -4,6 +4,8 @@ using System;
 
 namespace telmeren.SensorMat.Hardware.Sensors
 {
+	using Math = System.Math;
+
 	public class SHT11 : SHT, ISensorTemp, ISensorRH
 	{
 		public SHT11(Unit unit, string ID) : base(unit, ID) { }
@@ -22,6 +24,13 @@ namespace telmeren.SensorMat.Hardware.Sensors
 			// Second-order fit of the raw humidity count; e.g. 1000 gives about 33.03 %RH.
 			return -2.0468 + 0.0367 * humd + -1.5955E-6 * humd * humd;
 		}
+		/// <summary>
+		/// Inverses of the two formulas, rounded to the nearest count; for humidity the root of the
+		/// quadratic below its vertex, where the sensor's counts lie.
+		/// </summary>
+		object ISensorTemp.ToRawValue(double c) => (ushort)Math.Round((c + 40.1) / 0.01);
+		object ISensorRH.ToRawValue(double c)
+			=> (ushort)Math.Round((0.0367 - Math.Sqrt(0.0367 * 0.0367 - 4 * 1.5955E-6 * (2.0468 + c))) / (2 * 1.5955E-6));
 	}
 	/// <summary>
 	/// Uses the SHT11 conversions unchanged.

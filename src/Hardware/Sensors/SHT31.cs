@@ -4,6 +4,8 @@ using System;
 
 namespace telmeren.SensorMat.Hardware.Sensors
 {
+	using Math = System.Math;
+
 	public class SHT31 : SHT, ISensorTemp, ISensorRH, ISensorAH
 	{
 		public SHT31(Unit unit, string ID) : base(unit, ID) { }

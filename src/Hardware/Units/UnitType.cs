@@ -34,9 +34,8 @@ namespace telmeren.SensorMat.Hardware.Units
 
 		public override int GetHashCode()
 		{
-			// The hash uses the case-sensitive short name while Equals ignores case, so names
-			// differing only in case can be equal yet hash differently.
-			return ShortName.GetHashCode();
+			// Hashes the lower-case short name, as Equals compares, so equal types hash alike.
+			return ShortName.ToLower().GetHashCode();
 		}
 	}
 }
