@@ -5,6 +5,8 @@ using System.Runtime.InteropServices;
 
 namespace telmeren.SensorMat.Surface
 {
+    using Math = System.Math;
+
     public class PoissonNeumann
     {
         public PoissonNeumann()

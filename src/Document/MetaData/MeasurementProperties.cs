@@ -18,8 +18,7 @@ namespace telmeren.SensorMat.Document.MetaData
 			}
 		}
 		/// <summary>
-		/// Stays null after the XML constructor when no UserComments element is present, and
-		/// SaveToXml then dereferences it.
+		/// Stays empty after the XML constructor when no UserComments element is present.
 		/// </summary>
 		CommentList userComments = null;
 		#endregion
@@ -48,7 +47,7 @@ namespace telmeren.SensorMat.Document.MetaData
 		/// <summary>
 		/// Only user comments are restored from XML; ItemList is never set here.
 		/// </summary>
-		public MeasurementProperties(XElement x)
+		public MeasurementProperties(XElement x) : this()
 		{
 			Parse(x);
 		}
