@@ -76,8 +76,8 @@ public class DaqControllerListItemNew : UserControl
 
     public string ID
     {
-        get => label_ID.Text;
-        set => label_ID.Text = value;
+        get => textBox_ID.Text;
+        set => textBox_ID.Text = value;
     }
 
     /// <summary>

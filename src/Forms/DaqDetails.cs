@@ -19,9 +19,9 @@ public partial class DaqDetails : Form
     {
         InitializeComponent();
 
-        // The constructor stores the document but does not pass it to the list; only Update does
-        // that.
+        // The list shows the document's controllers, as after Update.
         _document = document;
+        _daqControllerList.Update(document?.DAQMaster);
         RefreshDetails();
     }
 

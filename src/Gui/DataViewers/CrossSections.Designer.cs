@@ -369,9 +369,9 @@ namespace telmeren.SensorMat.Gui.DataViewers
 
             foreach (CurveItem curveItem in graph.GraphPane.CurveList)
             {
-                foreach (PointPair point in curveItem.Points)
+                for (int i = 0; i < curveItem.Points.Count; i++)
                 {
-                    point.Y *= factor;
+                    curveItem.Points[i].Y *= factor;
                 }
             }
 
