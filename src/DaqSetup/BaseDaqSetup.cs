@@ -4,12 +4,10 @@ using telmeren.SensorMat.DAQ;
 namespace telmeren.SensorMat.DaqSetup;
 
 public class BaseDaqSetup {
-	public List<DAQElement> Elements { get; }
 	public string ID { get; }
 	public DAQ.DAQ MasterDAQ { get; protected set; }
 
 	public BaseDaqSetup(List<DAQElement> elements, string ID) {
-		Elements = elements;
 		this.ID = ID;
 	}
 }
