@@ -4,6 +4,9 @@ using telmeren.SensorMat.Hardware.SensorMats;
 using telmeren.SensorMat.Hardware.Sensors;
 using telmeren.SensorMat.Hardware.Units;
 
+// WinForms and GDI+ under Mono are not safe for tests running side by side: one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace telmeren.SensorMat.Tests
 {
     /// <summary>
