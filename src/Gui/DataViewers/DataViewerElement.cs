@@ -31,7 +31,7 @@ namespace telmeren.SensorMat.Gui.DataViewers
         {
             DataSource = data;
             if (ColorScale != null)
-                ColorScale.Changed += (sender, e) => ColorScale_Changed(sender, e);
+                ColorScale.Changed += ColorScale_Changed;
         }
 
         public DataSource DataSource { get; private set; }
