@@ -102,6 +102,7 @@ namespace telmeren.SensorMat.Tests
                 var right = Show(source, form);
                 right.BringToFront();
                 Button button = left.Controls.OfType<Button>().Single();
+                var rightBounds = right.Bounds;
 
                 button.PerformClick();
                 Assert.Equal(form.ClientRectangle, left.Bounds);
@@ -110,6 +111,8 @@ namespace telmeren.SensorMat.Tests
                 button.PerformClick();
                 Assert.Equal(DockStyle.Left, left.Dock);
                 Assert.Equal(new System.Drawing.Rectangle(0, 0, 200, 400), left.Bounds);
+                Assert.Equal(new System.Drawing.Rectangle(200, 0, 400, 400), rightBounds);
+                Assert.Equal(rightBounds, right.Bounds);
             }
         }
     }

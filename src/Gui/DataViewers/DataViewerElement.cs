@@ -19,6 +19,7 @@ namespace telmeren.SensorMat.Gui.DataViewers
         private WindowStates windowState = WindowStates.Normal;
         private DockStyle normalDock;
         private Rectangle normalBounds;
+        private int normalIndex;
 
         public DataViewerElement()
         {
@@ -72,6 +73,7 @@ namespace telmeren.SensorMat.Gui.DataViewers
             {
                 normalDock = Dock;
                 normalBounds = Bounds;
+                normalIndex = Parent.Controls.GetChildIndex(this);
                 Dock = DockStyle.None;
                 Bounds = Parent.ClientRectangle;
                 BringToFront();
@@ -80,6 +82,7 @@ namespace telmeren.SensorMat.Gui.DataViewers
             }
             else
             {
+                Parent.Controls.SetChildIndex(this, normalIndex);
                 Dock = normalDock;
                 Bounds = normalBounds;
                 windowState = WindowStates.Normal;
