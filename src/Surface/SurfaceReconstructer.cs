@@ -26,14 +26,15 @@ namespace telmeren.SensorMat.Surface
             double dx = W > 1 ? grid.X[1] - grid.X[0] : 0;
             double dy = H > 1 ? grid.Y[1] - grid.Y[0] : 0;
 
-            // The solver takes the height differences between neighbours, row-major.
+            // The solver takes the height difference from each node to its next neighbour, row-major:
+            // the mean of the two nodes' slopes times the step (none past the last column or row).
             var fx = new double[H * W];
             var fy = new double[H * W];
             for (int r = 0; r < H; r++)
                 for (int c = 0; c < W; c++)
                 {
-                    fx[r * W + c] = gx[r, c] * dx;
-                    fy[r * W + c] = gy[r, c] * dy;
+                    fx[r * W + c] = c + 1 < W ? (gx[r, c] + gx[r, c + 1]) / 2 * dx : 0;
+                    fy[r * W + c] = r + 1 < H ? (gy[r, c] + gy[r + 1, c]) / 2 * dy : 0;
                 }
             var f = new double[H * W];
             solver.Solve(H, W, fx, fy, ref f);

@@ -50,29 +50,29 @@ namespace telmeren.SensorMat.Tests
         }
 
         [Theory]
-        [InlineData(SurfaceType.FIXED)]
-        [InlineData(SurfaceType.FREE)]
-        public void IdentationHansRebuildsABowlFromItsTilts(SurfaceType type)
+        [InlineData(SurfaceType.FIXED, Interpolation.NONE)]
+        [InlineData(SurfaceType.FREE, Interpolation.NONE)]
+        [InlineData(SurfaceType.FIXED, Interpolation.MEDIUM)]
+        public void IdentationHansRebuildsABowlFromItsTilts(SurfaceType type, Interpolation interpolation)
         {
-            // A bowl 4 mm deep over a 9 by 9 mat, 10 mm apart, flat at its rim.
-            const double depth = 4, half = 40;
-            double Bump(double u) => (1 + System.Math.Cos(System.Math.PI * (u - half) / half)) / 2;
-            double Slope(double u) => -System.Math.PI / (2 * half) * System.Math.Sin(System.Math.PI * (u - half) / half);
+            // The bowl z = 0.002 ((x - 40)² + (y - 40)²) mm over a 9 by 9 mat, 10 mm apart: its
+            // corners stand 6.4 mm above its centre.
+            double Bowl(double x, double y) => 0.002 * ((x - 40) * (x - 40) + (y - 40) * (y - 40));
             var mat = Mats.Shape(9, 9, 10);
-            var source = new IdentationHans(mat, type, Interpolation.MEDIUM);
-            var raw = Mats.Tilts(mat, (x, y) => (-depth * Slope(x) * Bump(y), -depth * Bump(x) * Slope(y)));
+            var source = new IdentationHans(mat, type, interpolation);
+            var raw = Mats.Tilts(mat, (x, y) => (0.004 * (x - 40), 0.004 * (y - 40)));
 
             double[,] surface = ((DataSource2D.DataFrame)source.AddData(new DataFrameRawData(DateTime.Now, 0, raw))).Values;
 
             int n = surface.GetLength(0), mid = n / 2;
-            Assert.Equal(33, n);
-            var rim = Enumerable.Range(0, n).SelectMany(i => new[] { surface[0, i], surface[n - 1, i], surface[i, 0], surface[i, n - 1] }).ToArray();
-            double rimMean = rim.Average();
-            Assert.InRange(surface[mid, mid] - rimMean, -depth * 1.1, -depth * 0.9);
-            if (type == SurfaceType.FIXED)
-                Assert.All(rim, v => Assert.InRange(v, -0.2, 0.2));
-            else
-                Assert.Equal(0, surface.Cast<double>().Average(), 9);
+            Assert.Equal(source.Grid.X.Length, n);
+            for (int r = 0; r < n; r++)
+                for (int c = 0; c < n; c++)
+                    Assert.Equal(Bowl(source.Grid.X[c], source.Grid.Y[r]), surface[r, c] - surface[mid, mid], 0.05);
+            Assert.InRange(surface[0, 0] - surface[mid, mid], 6.4 * 0.98, 6.4 * 1.02);
+            // FIXED: the border's nodes average 0; FREE: all nodes do.
+            var nodes = surface.Cast<double>().Where((v, i) => type == SurfaceType.FREE || i / n % (n - 1) == 0 || i % n % (n - 1) == 0);
+            Assert.Equal(0, nodes.Average(), 9);
         }
 
         [Fact]
