@@ -161,10 +161,16 @@ namespace telmeren.SensorMat.DataSources
         }
 
         /// <summary>
-        /// Detaches no handlers and raises no ItemRemoved event.
+        /// Detaches the items' handlers and raises no ItemRemoved event.
         /// </summary>
         public void Clear()
         {
+            foreach (Item l in items)
+            {
+                l.ItemChanged -= LItemChanged;
+                l.ItemPropertiesChanged -= LPropertiesChanged;
+                l.LockedChanged -= LPropertiesChanged;
+            }
             items.Clear();
         }
         public void DuplicateSelected()
@@ -192,10 +198,9 @@ namespace telmeren.SensorMat.DataSources
             l.ItemPropertiesChanged -= LPropertiesChanged;
             l.LockedChanged -= LPropertiesChanged;
             items.Remove(l);
-            // The item's own Items are also taken out of this list. Removing one that is absent
-            // has no effect.
+            // The item's own Items that are in this list are also removed, as items of their own.
             foreach (Item item in l.Items)
-                items.Remove(item);
+                if (items.Contains(item)) Remove(item);
             OnItemRemoved(new ItemEventArgs(l));
         }
         public Item this[int i]

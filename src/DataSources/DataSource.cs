@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using telmeren.Drawing;
@@ -68,12 +69,18 @@ namespace telmeren.SensorMat.DataSources
         public abstract DataFrameProcessed ExtractData(DataFrameRawData dataFrameRawData);
 
         /// <summary>
-        /// Processes a raw frame and keeps the result by its frame index.
+        /// Occurs when AddData has processed a raw frame.
+        /// </summary>
+        public event EventHandler<DataAddedEventArgs> DataAdded;
+
+        /// <summary>
+        /// Processes a raw frame, keeps the result by its frame index and raises DataAdded.
         /// </summary>
         public DataFrameProcessed AddData(DataFrameRawData dataFrameRawData)
         {
             DataFrameProcessed frame = ExtractData(dataFrameRawData);
             Frames[dataFrameRawData.FrameIndex] = frame;
+            DataAdded?.Invoke(this, new DataAddedEventArgs { DataFrameRawData = dataFrameRawData });
             return frame;
         }
     }

@@ -38,56 +38,58 @@ namespace telmeren.SensorMat.DataSources
 
         public override double[,] ExtractData(SensorDataCollection data, bool interpolate = true)
         {
-            for (int r = 0; r < SensorGrid.Rows; r++)
-                for(int c = 0; c < SensorGrid.Cols; c++)
-                {
-                    Sensor sensor = SensorGrid[r, c];
-                    // Exact type match, so subclasses of Dummy are read as real sensors;
-                    // placeholder positions contribute zero on every axis.
-                    if (sensor.GetType() == typeof(Dummy))
+            // The lock keeps concurrent ExtractData calls from sharing the tilt fields and the
+            // reconstructer at the same time.
+            lock (mn)
+            {
+                for (int r = 0; r < SensorGrid.Rows; r++)
+                    for(int c = 0; c < SensorGrid.Cols; c++)
                     {
-                        gx[r, c] = 0;
-                        gy[r, c] = 0;
-                        gz[r, c] = 0;
-                        continue;
+                        Sensor sensor = SensorGrid[r, c];
+                        // Exact type match, so subclasses of Dummy are read as real sensors;
+                        // placeholder positions contribute zero on every axis.
+                        if (sensor.GetType() == typeof(Dummy))
+                        {
+                            gx[r, c] = 0;
+                            gy[r, c] = 0;
+                            gz[r, c] = 0;
+                            continue;
+                        }
+                        // Every non-Dummy sensor must implement all three axis interfaces, or the cast
+                        // throws.
+                        var ax = ((ISensorAccX)sensor);
+                        var ay = ((ISensorAccY)sensor);
+                        var az = ((ISensorAccZ)sensor);
+
+                        var axv = ax.getValue(data[sensor]);
+                        var ayv = ay.getValue(data[sensor]);
+                        var azv = az.getValue(data[sensor]);
+                        // NaN readings become zero so one missing value does not spread through
+                        // interpolation and reconstruction.
+                        gx[r, c] = double.IsNaN(axv)? 0 : axv;
+                        gy[r, c] = double.IsNaN(ayv)? 0 : ayv;
+                        gz[r, c] = double.IsNaN(azv)? 0 : azv;
                     }
-                    // Every non-Dummy sensor must implement all three axis interfaces, or the cast
-                    // throws.
-                    var ax = ((ISensorAccX)sensor);
-                    var ay = ((ISensorAccY)sensor);
-                    var az = ((ISensorAccZ)sensor);
 
-                    var axv = ax.getValue(data[sensor]);
-                    var ayv = ay.getValue(data[sensor]);
-                    var azv = az.getValue(data[sensor]);
-                    // NaN readings become zero so one missing value does not spread through
-                    // interpolation and reconstruction.
-                    gx[r, c] = double.IsNaN(axv)? 0 : axv;
-                    gy[r, c] = double.IsNaN(ayv)? 0 : ayv;
-                    gz[r, c] = double.IsNaN(azv)? 0 : azv;
-                }
+                sgx = Interp.getValues(gx);
+                sgy = Interp.getValues(gy);
+                // sgz is kept for callers but the surface is rebuilt from the X and Y tilt fields
+                // only.
+                sgz = Interp.getValues(gz);
 
-            sgx = Interp.getValues(gx);
-            sgy = Interp.getValues(gy);
-            // sgz is kept for callers but the surface is rebuilt from the X and Y tilt fields
-            // only.
-            sgz = Interp.getValues(gz);
+                double[,] rv = mm.getSurface(sgx, sgy);
 
-            double[,] rv;
-            // The lock keeps concurrent ExtractData calls from running the shared reconstructer at
-            // the same time.
-            lock (mn) rv = mm.getSurface(sgx, sgy);
+                // Convert to the selected unit
+                for(int r = 0; r < rv.GetLength(0); r++)
+                    for(int c = 0; c < rv.GetLength(1); c++)
+                    {
+                        double v = rv[r, c];
+                        // Converts in place, overwriting the array returned by getSurface.
+                        rv[r, c] = Quantity.Unit.Convert(v);
+                    }
 
-            // Convert to the selected unit
-            for(int r = 0; r < rv.GetLength(0); r++)
-                for(int c = 0; c < rv.GetLength(1); c++)
-                {
-                    double v = rv[r, c];
-                    // Converts in place, overwriting the array returned by getSurface.
-                    rv[r, c] = Quantity.Unit.Convert(v);
-                }
-
-            return rv;
+                return rv;
+            }
         }
     }
 }

@@ -210,10 +210,16 @@ namespace telmeren.SensorMat.DataSources
 		#endregion
 
 		/// <summary>
-		/// Drops items without unsubscribing their handlers and raises no ItemRemoved.
+		/// Drops items, unsubscribing their handlers, and raises no ItemRemoved.
 		/// </summary>
 		public void Clear()
 		{
+			foreach (Item l in items)
+			{
+				l.ItemChanged -= new Item.ItemChangedEventHandler(L_ItemChanged);
+				l.ItemPropertiesChanged -= new Item.ItemPropertiesChangedEventHandler(L_ItemPropertiesChanged);
+				l.LockedChanged -= new Item.LockedChangedEventHandler(L_LockedChanged);
+			}
 			items.Clear();
 		}
 
@@ -253,7 +259,7 @@ namespace telmeren.SensorMat.DataSources
 			// If is a quantity - remove also all components
 			foreach (Item s in l.Items)
 			{
-				items.Remove(s);
+				if (items.Contains(s)) Remove(s);
 			}
 
 			OnItemRemoved(new ItemEventArgs(l));

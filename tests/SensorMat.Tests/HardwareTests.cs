@@ -103,8 +103,14 @@ namespace telmeren.SensorMat.Tests
             var linear = new Linear("s1", "RH") { Gain = 2, Offset = 0.5 };
             Assert.Equal(6.5, linear.ProcessValue(3));
 
+            // Saved under a comma locale, loaded under a point locale.
+            var thread = System.Threading.Thread.CurrentThread;
+            var culture = thread.CurrentCulture;
+            thread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             XElement xml = linear.SaveToxXml();
+            thread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
             var loaded = Linear.LoadFromXml(xml);
+            thread.CurrentCulture = culture;
             Assert.Equal(("s1", "RH", 2.0, 0.5), (loaded.SensorID, loaded.Quantity, loaded.Gain, loaded.Offset));
 
             xml.Attribute("gain").Remove();

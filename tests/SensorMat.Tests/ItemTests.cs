@@ -61,7 +61,8 @@ namespace telmeren.SensorMat.Tests
             Assert.Equal(new[]
             {
                 $"added {line.ID}", $"added {hair.ID}", $"added {hair.Segment1.ID}", $"selected {line.ID}",
-                $"added {copy.ID}", $"locked {line.ID}", $"changed {copy.ID}", $"properties {copy.ID}", $"removed {hair.ID}",
+                $"added {copy.ID}", $"locked {line.ID}", $"changed {copy.ID}", $"properties {copy.ID}",
+                $"removed {hair.Segment1.ID}", $"removed {hair.ID}",
                 $"cross added {line.ID}", $"cross added {other.ID}", $"cross selected {other.ID}",
                 $"cross added {otherCopy.ID}", $"cross locked {other.ID}", $"cross properties {otherCopy.ID}", $"cross removed {line.ID}"
             }, events);

@@ -61,6 +61,26 @@ namespace telmeren.SensorMat.Tests
             }
         }
 
+        class HistoryView : DataViewerElementWithHistory
+        {
+            public HistoryView(DataSource data) : base(data) { }
+            public readonly System.Collections.Generic.List<DataFrameRawData> Frames = new System.Collections.Generic.List<DataFrameRawData>();
+            protected override void AddValues(DataFrameRawData dataFrame) => Frames.Add(dataFrame);
+        }
+
+        [Fact]
+        public void HistoryViewsGetEachFrameTheirSourceAdds()
+        {
+            var mat = Mats.Climate(2, 2, 10);
+            var source = new HumiditySource(mat, Interpolation.NONE);
+            using (var view = new HistoryView(source))
+            {
+                var frame = new DataFrameRawData(DateTime.Now, 7, Mats.Humidity(mat, (r, c) => 50));
+                source.AddData(frame);
+                Assert.Same(frame, view.Frames.Single());
+            }
+        }
+
         [Fact]
         public void DaqDetailsListsTheDocumentsControllers()
         {

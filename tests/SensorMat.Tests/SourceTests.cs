@@ -76,6 +76,20 @@ namespace telmeren.SensorMat.Tests
         }
 
         [Fact]
+        public void IdentationHansCalledFromTwoThreadsKeepsEachCallsReadings()
+        {
+            var mat = Mats.Shape(9, 9, 10);
+            var source = new IdentationHans(mat, SurfaceType.FIXED, Interpolation.NONE);
+            var bowl = Mats.Tilts(mat, (x, y) => (0.004 * (x - 40), 0.004 * (y - 40)));
+            double centre = source.ExtractData(bowl)[4, 4];
+            var flat = Mats.Tilts(mat, (x, y) => (0, 0));
+
+            var calls = new[] { (bowl, centre), (flat, 0.0) }.Select(call => System.Threading.Tasks.Task.Run(() =>
+                Enumerable.Range(0, 500).Count(i => source.ExtractData(call.Item1)[4, 4] != call.Item2))).ToArray();
+            Assert.Equal(new[] { 0, 0 }, calls.Select(task => task.Result));
+        }
+
+        [Fact]
         public void PoissonNeumannRebuildsASurfaceFromItsGradients()
         {
             const int H = 5, W = 6;

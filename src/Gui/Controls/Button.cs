@@ -86,7 +86,7 @@ public class Button: telmeren.Winforms.Controls.Button
 		}
 
 		// The matrix applies to bitmap drawing only; the other branches keep colours unchanged.
-		ImageAttributes att = new ImageAttributes();
+		using ImageAttributes att = new ImageAttributes();
 		att.SetColorMatrix(m, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
 		// ImageScale is a percentage of centerRect, so 80 on a 50x30 area gives 40x24.

@@ -148,7 +148,7 @@ namespace telmeren.SensorMat.Gui.DataViewers
             {
                 string extension = Path.GetExtension(exportFileDialog.FileName);
                 if (string.IsNullOrEmpty(extension)) extension = ".xlsx";
-                switch (extension)
+                switch (extension.ToLowerInvariant())
                 {
                     case ".xlsx":
                         SLDocument exportDoc = new SLDocument();
@@ -258,6 +258,7 @@ namespace telmeren.SensorMat.Gui.DataViewers
                             MessageBox.Show(e2.Message, "error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                             nLogger.Error(e2, "could not save file");
+                            return;
                         }
                         break;
                     case ".txt":
@@ -734,6 +735,12 @@ namespace telmeren.SensorMat.Gui.DataViewers
 
         public override void ShowValues(int frameIndex, DateTime time, double[,] data)
         {
+            // A frame from another thread is shown on the view's own thread, where the graph paints.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(() => ShowValues(frameIndex, time, data)));
+                return;
+            }
             this.needRefreshing = false;
             base.ShowValues(frameIndex, time, data);
 

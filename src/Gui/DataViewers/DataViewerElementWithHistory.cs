@@ -10,6 +10,7 @@ namespace telmeren.SensorMat.Gui.DataViewers
         }
         public DataViewerElementWithHistory(DataSource data) : base(data)
         {
+            data.DataAdded += NewValues;
         }
 
         private void NewValues(object sender, DataAddedEventArgs e)

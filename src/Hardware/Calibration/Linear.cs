@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace telmeren.SensorMat.Hardware.Calibration
@@ -28,13 +29,13 @@ namespace telmeren.SensorMat.Hardware.Calibration
             return new XElement("info",
                 new XAttribute("sensorID", this.SensorID),
                 new XAttribute("quantity", this.Quantity),
-                new XAttribute("gain", this.Gain.ToString()),
-                new XAttribute("offset", this.Offset.ToString())
+                new XAttribute("gain", this.Gain.ToString(CultureInfo.InvariantCulture)),
+                new XAttribute("offset", this.Offset.ToString(CultureInfo.InvariantCulture))
                 );
         }
         /// <summary>
-        /// Numbers are parsed with the current culture, as SaveToxXml writes them. A missing
-        /// attribute throws.
+        /// Numbers are parsed in the invariant culture, as SaveToxXml writes them, so a file loads
+        /// under any locale. A missing attribute throws.
         /// </summary>
         public static Linear LoadFromXml(XElement xml)
         {
@@ -42,8 +43,8 @@ namespace telmeren.SensorMat.Hardware.Calibration
             {
                 SensorID = xml.Attribute("sensorID").Value,
                 Quantity = xml.Attribute("quantity").Value,
-                Gain = double.Parse(xml.Attribute("gain").Value),
-                Offset = double.Parse(xml.Attribute("offset").Value)
+                Gain = double.Parse(xml.Attribute("gain").Value, CultureInfo.InvariantCulture),
+                Offset = double.Parse(xml.Attribute("offset").Value, CultureInfo.InvariantCulture)
             };
             return linear;
         }
