@@ -138,7 +138,7 @@ namespace telmeren.SensorMat.DataSources
             items.Add(l);
             l.ItemChanged += LItemChanged;
             l.ItemPropertiesChanged += LPropertiesChanged;
-            l.LockedChanged += LPropertiesChanged;
+            l.LockedChanged += LLockedChanged;
             OnItemAdded(new ItemEventArgs(l));
         }
 
@@ -150,7 +150,7 @@ namespace telmeren.SensorMat.DataSources
         /// <summary>
         /// Locked-state changes are reported as LockesUpdated.
         /// </summary>
-        private void LPropertiesChanged(object sender, EventArgs e)
+        private void LLockedChanged(object sender, EventArgs e)
         {
             OnLockesUpdated(new ItemEventArgs((Item)sender));
         }
@@ -169,7 +169,7 @@ namespace telmeren.SensorMat.DataSources
             {
                 l.ItemChanged -= LItemChanged;
                 l.ItemPropertiesChanged -= LPropertiesChanged;
-                l.LockedChanged -= LPropertiesChanged;
+                l.LockedChanged -= LLockedChanged;
             }
             items.Clear();
         }
@@ -196,7 +196,7 @@ namespace telmeren.SensorMat.DataSources
         {
             l.ItemChanged -= LItemChanged;
             l.ItemPropertiesChanged -= LPropertiesChanged;
-            l.LockedChanged -= LPropertiesChanged;
+            l.LockedChanged -= LLockedChanged;
             items.Remove(l);
             // The item's own Items that are in this list are also removed, as items of their own.
             foreach (Item item in l.Items)
