@@ -72,7 +72,7 @@ public class DaqControllerListItemNew : UserControl
     /// <summary>
     /// Raises InputClosed. Nothing happens when no handler is attached.
     /// </summary>
-    private void SetResult() => InputClosedEvent?.Invoke(this, EventArgs.Empty);
+    private void OnInputClosed() => InputClosedEvent?.Invoke(this, EventArgs.Empty);
 
     public string ID
     {
@@ -94,13 +94,13 @@ public class DaqControllerListItemNew : UserControl
     {
         // The result must be stored before the event fires so handlers can read DialogResult.
         SetResult(DialogResult.OK);
-        SetResult();
+        OnInputClosed();
     }
 
     private void BtnCancel_Click(object sender, EventArgs e)
     {
         SetResult(DialogResult.Cancel);
-        SetResult();
+        OnInputClosed();
     }
 
     /// <summary> 
