@@ -14,7 +14,7 @@ namespace telmeren.SensorMat.DataSources
     /// </summary>
     public class IdentationHans : DataSource2DIdoShape
     {
-        private Surface.SurfaceReconstructer mm;
+        private Surface.SurfaceReconstructer reconstructer;
         public double[,] gx;
         public double[,] gy;
         public double[,] gz;
@@ -23,14 +23,14 @@ namespace telmeren.SensorMat.DataSources
         public double[,] sgy;
         public double[,] sgz;
 
-        private object mn = new object();
+        private object extractLock = new object();
 
         public IdentationHans(IdoShape idoShape, SurfaceType surfaceType, Interpolation interpolation) : base (idoShape, surfaceType, interpolation)
         {
             gx = new double[SensorGrid.Rows, SensorGrid.Cols];
             gy = new double[SensorGrid.Rows, SensorGrid.Cols];
             gz = new double[SensorGrid.Rows, SensorGrid.Cols];
-            mm = new SurfaceReconstructer(Grid, SurfaceType);
+            reconstructer = new SurfaceReconstructer(Grid, SurfaceType);
         }
 
         protected override void setQuantity()
@@ -40,7 +40,7 @@ namespace telmeren.SensorMat.DataSources
         {
             // The lock keeps concurrent ExtractData calls from sharing the tilt fields and the
             // reconstructer at the same time.
-            lock (mn)
+            lock (extractLock)
             {
                 for (int r = 0; r < SensorGrid.Rows; r++)
                     for(int c = 0; c < SensorGrid.Cols; c++)
@@ -57,13 +57,9 @@ namespace telmeren.SensorMat.DataSources
                         }
                         // Every non-Dummy sensor must implement all three axis interfaces, or the cast
                         // throws.
-                        var ax = ((ISensorAccX)sensor);
-                        var ay = ((ISensorAccY)sensor);
-                        var az = ((ISensorAccZ)sensor);
-
-                        var axv = ax.getValue(data[sensor]);
-                        var ayv = ay.getValue(data[sensor]);
-                        var azv = az.getValue(data[sensor]);
+                        var axv = ((ISensorAccX)sensor).getValue(data[sensor]);
+                        var ayv = ((ISensorAccY)sensor).getValue(data[sensor]);
+                        var azv = ((ISensorAccZ)sensor).getValue(data[sensor]);
                         // NaN readings become zero so one missing value does not spread through
                         // interpolation and reconstruction.
                         gx[r, c] = double.IsNaN(axv)? 0 : axv;
@@ -77,18 +73,17 @@ namespace telmeren.SensorMat.DataSources
                 // only.
                 sgz = Interp.getValues(gz);
 
-                double[,] rv = mm.getSurface(sgx, sgy);
+                double[,] surface = reconstructer.getSurface(sgx, sgy);
 
                 // Convert to the selected unit
-                for(int r = 0; r < rv.GetLength(0); r++)
-                    for(int c = 0; c < rv.GetLength(1); c++)
+                for(int r = 0; r < surface.GetLength(0); r++)
+                    for(int c = 0; c < surface.GetLength(1); c++)
                     {
-                        double v = rv[r, c];
                         // Converts in place, overwriting the array returned by getSurface.
-                        rv[r, c] = Quantity.Unit.Convert(v);
+                        surface[r, c] = Quantity.Unit.Convert(surface[r, c]);
                     }
 
-                return rv;
+                return surface;
             }
         }
     }
