@@ -6,7 +6,7 @@ namespace telmeren.SensorMat.Data
     /// </summary>
     public abstract class DataFrameProcessed : DataFrame
     {
-        private SensorDataCollection __SensorDataCollection;
+        private SensorDataCollection sensorDataCollection;
 
         /// <summary>
         /// Instantiates a new DataFrame object with the specified time and frame index
@@ -17,11 +17,11 @@ namespace telmeren.SensorMat.Data
         }
 
         /// <summary>
-        ///  the __SensorDataCollection
+        /// The sensor data collection
         /// </summary>
         public SensorDataCollection SensorDataCollection
         {
-            get { return this.__SensorDataCollection; }
+            get { return this.sensorDataCollection; }
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace telmeren.SensorMat.Data
         {
             // Stores the reference as given, so later changes to the collection are seen through
             // this frame.
-            this.__SensorDataCollection = c;
+            this.sensorDataCollection = c;
         }
     }
 }
