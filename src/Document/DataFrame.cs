@@ -45,7 +45,7 @@ namespace telmeren.SensorMat.Document
 			using (BinaryReader r = new BinaryReader(new MemoryStream(bytes)))
 			{
 				// DAQ controller
-				frame.DAQController = daqMaster.DAQs[(int)r.ReadByte()];
+				frame.DAQController = daqMaster.DAQs[r.ReadByte()];
 
 				// Time stamp
 				frame.TimeStamp = DateTime.FromBinary(r.ReadInt64());
@@ -81,7 +81,7 @@ namespace telmeren.SensorMat.Document
 			{
 
 				// DAQ controller
-				frame.DAQController = daqMaster.DAQs[(int)r.ReadByte()];
+				frame.DAQController = daqMaster.DAQs[r.ReadByte()];
 
 				// Time stamp
 				frame.TimeStamp = DateTime.FromBinary(r.ReadInt64());
