@@ -43,10 +43,7 @@ namespace telmeren.SensorMat.Data
             
         }
     }
-}
 
-namespace telmeren.SensorMat.Data
-{
     /// <summary>
     /// One sensor's reading, value by name.
     /// </summary>
