@@ -466,9 +466,7 @@ namespace telmeren.SensorMat.Gui.DataViewers
 
         private void AddSection(Item item)
         {
-            var section = item;
-
-            switch (section)
+            switch (item)
             {
                 case LineItem lineItem:
                     this.Add_CrossSectionItem(lineItem);
@@ -575,8 +573,6 @@ namespace telmeren.SensorMat.Gui.DataViewers
             {
                 Point curPoint = new Point(item_point.X, item_point.Y);
                 xdistance += lastPoint.DistanceTo(curPoint);
-                PointPair pp = new PointPair(xdistance, 0);
-                pp.Tag = item_point;
                 curve.AddPoint(xdistance, 0);
                 lastPoint = curPoint;
             }
@@ -712,14 +708,12 @@ namespace telmeren.SensorMat.Gui.DataViewers
             first.Points[0].Y = z;
 
             CurveItem cpoints = this.graph.GraphPane.CurveList[item.ID.ToString() + ".points"];
-            idx = 1;
 
             for (int i = 1; i < item.ControlPoints.Length; i++)
             {
                 p3 = item.ControlPoints[i];
                 z = interp2.getValue(data, p3.X, p3.Y);
-                cpoints.Points[idx - 1].Y = z;
-                idx++;
+                cpoints.Points[i - 1].Y = z;
             }
         }
 
