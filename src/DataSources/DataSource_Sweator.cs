@@ -55,11 +55,11 @@ namespace telmeren.SensorMat.DataSources
         {
             // Copies time, frame index and sensor data from the raw frame as they are, with no
             // further processing.
-            var x = new DataFrame(dataFrameRawData.Time, dataFrameRawData.FrameIndex);
+            var frame = new DataFrame(dataFrameRawData.Time, dataFrameRawData.FrameIndex);
 
-            x.SetSensorData(dataFrameRawData.SensorData);
+            frame.SetSensorData(dataFrameRawData.SensorData);
 
-            return x;
+            return frame;
         }
     }
 }
